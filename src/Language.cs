@@ -338,7 +338,7 @@ public static class Language
 			"Wanesword",
 			"Runesword",
 			"Please note that all data is deleted once you remove the application.",
-			"Premium","Initialize",
+			"Premium","Random",
 			"Fortified",
 			"Initialize",
 			"Initializing all enhanced info.",

@@ -12,6 +12,7 @@ public class RepeatDamage : MonoBehaviour {
 	 
 	void OnEnable() {
 		// With defaults, the collider is re-enabled at 0.5, 0.7, 0.9 s and onward.
+		CancelInvoke();
 		InvokeRepeating("ColliderClick", startdelay, repeatdelay);
     }
     

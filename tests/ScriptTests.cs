@@ -47,6 +47,20 @@ public class ScriptTests {
 		damage.DamageCancel();
 		for (int frame = 0; frame < 5; frame++) Engine.Step(0.1f);
 		Assert.False(collider.enabled);
+
+		// Pooled: disabled and re-enabled without DamageCancel, the timing starts afresh.
+		Application.LoadLevel("Battle");
+		damage.repeatdelay = 0.5f;
+		trap.SendMessage("OnEnable");
+		Engine.Step(0.25f);
+		trap.SendMessage("OnEnable");
+		hits.Clear();
+		for (int frame = 1; frame <= 6; frame++) {
+			Engine.Step(0.25f);
+			if (collider.enabled) hits.Add(frame);
+			collider.enabled = false;
+		}
+		Assert.Equal(new[] { 2, 4, 6 }, hits);
 	}
 
 	[Fact]
@@ -75,6 +89,8 @@ public class ScriptTests {
 	public void UiTextsKeepTheSameEntryInBothLanguages () {
 		Assert.Equal("Rankings", Language.intxt[0, 191]);
 		Assert.Equal("랭킹", Language.intxt[1, 191]);
+		Assert.Equal("Random", Language.intxt[0, 382]);
+		Assert.Equal("랜덤", Language.intxt[1, 382]);
 		Assert.Equal("Choose the slot to change.", Language.intxt[0, 394]);
 		Assert.Equal("변경할 슬롯을 선택하세요.", Language.intxt[1, 394]);
 	}
